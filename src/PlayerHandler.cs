@@ -55,7 +55,7 @@ public class PlayerHandler : MonoBehaviour
 		// run on its own.
 		if(GameObject.Find("GameManagers"))
 		{
-		    totalEnergy = ALRORIOSingleton<GameManager>.I.totalEnergy;
+		    totalEnergy = BMBSingleton<GameManager>.I.totalEnergy;
 		}
 		else
 		{
@@ -105,7 +105,7 @@ public class PlayerHandler : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
-		if(!gameover && ALRORIOSingleton<GameManager>.I.inGame)
+		if(!gameover && BMBSingleton<GameManager>.I.inGame)
 		{
 		}
     }
@@ -178,7 +178,7 @@ public class PlayerHandler : MonoBehaviour
 		{
 	         // This clamp is what caps energy after a +35 battery. The pickup itself adds without
 	         // a limit.
-	         totalEnergy = Mathf.Clamp(totalEnergy, 0f,  ALRORIOSingleton<GameManager>.I.totalEnergy);
+	         totalEnergy = Mathf.Clamp(totalEnergy, 0f,  BMBSingleton<GameManager>.I.totalEnergy);
 		}
 		else
 		{
@@ -191,9 +191,9 @@ public class PlayerHandler : MonoBehaviour
 
 			// Arena mode ends through GameManager, and only while inGame. Every other mode runs
 			// the local GameOver.
-			if (SceneVehicleSpawner.Instance._gameType == SceneVehicleSpawner.GameType.arenaMode && ALRORIOSingleton<GameManager>.I.inGame)
+			if (SceneVehicleSpawner.Instance._gameType == SceneVehicleSpawner.GameType.arenaMode && BMBSingleton<GameManager>.I.inGame)
 			{
-                ALRORIOSingleton<GameManager>.I.EndGame("Fail");
+                BMBSingleton<GameManager>.I.EndGame("Fail");
             }
             else
             {
@@ -207,15 +207,15 @@ public class PlayerHandler : MonoBehaviour
 	{
 		// Triggers are ignored after game over and outside active play, so a pickup cannot pay out
 		// after the run has ended.
-		if(gameover||!ALRORIOSingleton<GameManager>.I.inGame){return;}
+		if(gameover||!BMBSingleton<GameManager>.I.inGame){return;}
 		
 		bool collectCoins = false;
 		bool collectRings = false;
 			
 		if(GameObject.Find("GameManagers"))
 		{
-			if(ALRORIOSingleton<GameManager>.I.collectCoinsForWin){collectCoins = true;}
-			if(ALRORIOSingleton<GameManager>.I.passRingsForWin){collectRings = true;}
+			if(BMBSingleton<GameManager>.I.collectCoinsForWin){collectCoins = true;}
+			if(BMBSingleton<GameManager>.I.passRingsForWin){collectRings = true;}
 		}
 		
 		if(col.transform.tag == collectableAttributes.Battery.ToString())
@@ -245,24 +245,24 @@ public class PlayerHandler : MonoBehaviour
 			SoundEffects(MenuHandlerGameplay.Instance.coinsSFX);
 
             // Bonus time is keyed on exact level name strings. Any other level gets none.
-            if (ALRORIOSingleton<SimulatorManager>.I.currentLevelName == "Level 1")
+            if (BMBSingleton<SimulatorManager>.I.currentLevelName == "Level 1")
             {
-                ALRORIOSingleton<TimeManager>.I.AddTime(20f);
+                BMBSingleton<TimeManager>.I.AddTime(20f);
             }
 
-            else if (ALRORIOSingleton<SimulatorManager>.I.currentLevelName == "Level 2")
+            else if (BMBSingleton<SimulatorManager>.I.currentLevelName == "Level 2")
                 {
-                    ALRORIOSingleton<TimeManager>.I.AddTime(15f);
+                    BMBSingleton<TimeManager>.I.AddTime(15f);
                 }
 
-            else if (ALRORIOSingleton<SimulatorManager>.I.currentLevelName == "Level 3")
+            else if (BMBSingleton<SimulatorManager>.I.currentLevelName == "Level 3")
                 {
-                    ALRORIOSingleton<TimeManager>.I.AddTime(10f);
+                    BMBSingleton<TimeManager>.I.AddTime(10f);
             }
                 
 			if(collectCoins)
 			{
-				ALRORIOSingleton<GameManager>.I.DeductCoins();
+				BMBSingleton<GameManager>.I.DeductCoins();
 			}
 		}
 		
@@ -275,8 +275,8 @@ public class PlayerHandler : MonoBehaviour
 			
 			if(collectCoins)
 			{
-				ALRORIOSingleton<GameManager>.I.AddScore(50);
-				ALRORIOSingleton<GameManager>.I.DeductCoins();
+				BMBSingleton<GameManager>.I.AddScore(50);
+				BMBSingleton<GameManager>.I.DeductCoins();
 			}
 		}
 		
@@ -289,8 +289,8 @@ public class PlayerHandler : MonoBehaviour
   
 			if(collectCoins)
 			{
-				ALRORIOSingleton<GameManager>.I.AddScore(100);
-				ALRORIOSingleton<GameManager>.I.DeductCoins();
+				BMBSingleton<GameManager>.I.AddScore(100);
+				BMBSingleton<GameManager>.I.DeductCoins();
 			}
 		}
 		
@@ -303,8 +303,8 @@ public class PlayerHandler : MonoBehaviour
 			
 			if(collectCoins)
 			{
-				ALRORIOSingleton<GameManager>.I.AddScore(500);
-				ALRORIOSingleton<GameManager>.I.DeductCoins();
+				BMBSingleton<GameManager>.I.AddScore(500);
+				BMBSingleton<GameManager>.I.DeductCoins();
 			}
 		}
 
@@ -317,8 +317,8 @@ public class PlayerHandler : MonoBehaviour
 			
 			if(collectRings)
 			{
-				ALRORIOSingleton<GameManager>.I.AddScore(75);
-				ALRORIOSingleton<GameManager>.I.DeductRings();
+				BMBSingleton<GameManager>.I.AddScore(75);
+				BMBSingleton<GameManager>.I.DeductRings();
 			}
 		}
 		
@@ -333,8 +333,8 @@ public class PlayerHandler : MonoBehaviour
 			
 			if(collectRings)
 			{
-				ALRORIOSingleton<GameManager>.I.AddScore(150);
-				ALRORIOSingleton<GameManager>.I.DeductRings();
+				BMBSingleton<GameManager>.I.AddScore(150);
+				BMBSingleton<GameManager>.I.DeductRings();
 			}
 		}
 		
@@ -347,14 +347,14 @@ public class PlayerHandler : MonoBehaviour
 			
 			if(collectRings)
 			{
-				ALRORIOSingleton<GameManager>.I.AddScore(250);
-				ALRORIOSingleton<GameManager>.I.DeductRings();
+				BMBSingleton<GameManager>.I.AddScore(250);
+				BMBSingleton<GameManager>.I.DeductRings();
 			}
 		}
 		
 		if(col.gameObject.tag == waterTag)
 		{
-			ALRORIOSingleton<GameManager>.I.EndGame("Fail");
+			BMBSingleton<GameManager>.I.EndGame("Fail");
 		}
 
 		if(col.transform.tag == magicBoxTag)
@@ -411,36 +411,36 @@ public class PlayerHandler : MonoBehaviour
 	{
         // Squared speed is compared with maxImpactSpeed, so the threshold is in squared units: 100
         // means 10 m/s.
-        if (col.relativeVelocity.sqrMagnitude < ALRORIOSingleton<GameManager>.I.maxImpactSpeed){
+        if (col.relativeVelocity.sqrMagnitude < BMBSingleton<GameManager>.I.maxImpactSpeed){
 			     return;}
 		
 		if(col.gameObject.tag == "MapFloor" || col.gameObject.tag == "MapBorder"){return;}
 		
 		// EXPLOSIONS
-		if(GameObject.Find("GameManagers") && ALRORIOSingleton<GameManager>.I.useExplosions && (col.gameObject.name != "ColliderSledge"))
+		if(GameObject.Find("GameManagers") && BMBSingleton<GameManager>.I.useExplosions && (col.gameObject.name != "ColliderSledge"))
 		{
-			if(col.relativeVelocity.sqrMagnitude > ALRORIOSingleton<GameManager>.I.maxImpactSpeed)
+			if(col.relativeVelocity.sqrMagnitude > BMBSingleton<GameManager>.I.maxImpactSpeed)
 			{
-			    Instantiate(ALRORIOSingleton<GameManager>.I.detonationPrefab, 
-				ALRORIOSingleton<GameManager>.I.getCurrentPlayerTransformPosition(ALRORIOSingleton<GameManager>.I.playerObject),
-				ALRORIOSingleton<GameManager>.I.getCurrentPlayerTransformRotation(ALRORIOSingleton<GameManager>.I.playerObject));
-				ALRORIOSingleton<GameManager>.I.EndGame("Fail");
+			    Instantiate(BMBSingleton<GameManager>.I.detonationPrefab, 
+				BMBSingleton<GameManager>.I.getCurrentPlayerTransformPosition(BMBSingleton<GameManager>.I.playerObject),
+				BMBSingleton<GameManager>.I.getCurrentPlayerTransformRotation(BMBSingleton<GameManager>.I.playerObject));
+				BMBSingleton<GameManager>.I.EndGame("Fail");
 			}
     	}
 
 		// Each hard hit costs impactPenalty in score and damagePerHit in health.
-		if (col.relativeVelocity.sqrMagnitude > ALRORIOSingleton<GameManager>.I.maxImpactSpeed)
+		if (col.relativeVelocity.sqrMagnitude > BMBSingleton<GameManager>.I.maxImpactSpeed)
 		{
-			ALRORIOSingleton<GameManager>.I.currentLevelScore -= ALRORIOSingleton<GameManager>.I.impactPenalty;
+			BMBSingleton<GameManager>.I.currentLevelScore -= BMBSingleton<GameManager>.I.impactPenalty;
 			playerHP.currentHealth -= playerHP.damagePerHit;
 			totalHP = playerHP.currentHealth;
 			
-			if (playerHP.currentHealth <= 0 && ALRORIOSingleton<GameManager>.I.inGame )
+			if (playerHP.currentHealth <= 0 && BMBSingleton<GameManager>.I.inGame )
 			{
 				// inGame is cleared first, so later hits fail the check above and EndGame is not
 				// called again.
-				ALRORIOSingleton<GameManager>.I.inGame = false;
-				ALRORIOSingleton<GameManager>.I.EndGame("Fail");
+				BMBSingleton<GameManager>.I.inGame = false;
+				BMBSingleton<GameManager>.I.EndGame("Fail");
 			}
 		}
 

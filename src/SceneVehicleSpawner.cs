@@ -43,7 +43,7 @@ public class SceneVehicleSpawner : MonoBehaviour {
 
         if (GameObject.Find("GameManagers"))
         {
-            Time.timeScale = ALRORIOSingleton<GameManager>.I.globalTimeScale;
+            Time.timeScale = BMBSingleton<GameManager>.I.globalTimeScale;
         }
         else
         {
