@@ -263,7 +263,7 @@ public class MenuHandlerMainMenu : MonoBehaviour
     public void StartScene()
     {
         string sceneName = PlayerPrefs.GetString("SceneIndex");
-        StartCoroutine( startSceneDelayed( "GameScene" ) );
+        StartCoroutine( startSceneDelayed( sceneName ) );
     }
 
     /** Inicia a cene do jogo, com um delay de 1 segundo **/

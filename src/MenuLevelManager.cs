@@ -18,7 +18,15 @@ public class MenuLevelManager : BMBSingleton<MenuLevelManager> {
 
 
 	void Start () {
+		unlockedLevelCount = PlayerPrefs.GetInt("unlockedLevelCount");
+		currentStarsForThisLevel = new int[menuLevels.Length];
+		Sprite[] starStates = {defaultState, oneState, twoState, threeState};
 
+		for (int i = 0; i < menuLevels.Length; i++) {
+			currentStarsForThisLevel[i] = PlayerPrefs.GetInt("Level " + menuLevels[i].name + "_currentLevelStars");
+			menuLevels[i].GetComponent<StarsManager>().starsPlaceholder.GetComponent<Image>().sprite = starStates[currentStarsForThisLevel[i]];
+			menuLevels[i].GetComponent<Button>().interactable = i <= unlockedLevelCount;
+		}
 	}
 	
 	

@@ -107,6 +107,11 @@ public class PlayerHandler : MonoBehaviour
 	{
 		if(!gameover && BMBSingleton<GameManager>.I.inGame)
 		{
+			EnergyConsumption();
+			if (SceneVehicleSpawner.Instance._gameType == SceneVehicleSpawner.GameType.highwayMode)
+			{
+				CheckNearMiss();
+			}
 		}
     }
 	
@@ -495,6 +500,9 @@ public class PlayerHandler : MonoBehaviour
 
 	void TakenPointsLabel(int points)
 	{
+		GameObject instantiateTakenPointsLabel = (GameObject)Instantiate (takenPointsLabel, MenuHandlerGameplay.Instance.gameplayCanvas.transform.position, Quaternion.identity);
+		instantiateTakenPointsLabel.transform.SetParent(MenuHandlerGameplay.Instance.gameplayCanvas.transform);
+		instantiateTakenPointsLabel.GetComponentInChildren<Text> ().text = points.ToString();
 	}
 
 	/// <summary>

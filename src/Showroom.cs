@@ -54,7 +54,7 @@ public class Showroom : MonoBehaviour {
 	IEnumerator changeVehicleInfo (){
 		
 		yield return new WaitForSeconds (0.1f);
-		 
+		MenuHeliInfo.I.ChangeVehicleInfo();
 	}
 	
 	float coolDownTime;
