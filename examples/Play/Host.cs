@@ -16,13 +16,14 @@ public class Host
 	public const float Frame = 0.02f;
 
 	/// <summary>Registers the layers, prefabs and scenes, loads PlayerPrefs from prefsFile (if
-	/// any) and loads scene 0.</summary>
+	/// any), loads scene 0 and runs its first frame.</summary>
 	public Host(string prefsFile = null)
 	{
 		Engine.Reset();
 		Scenes.Register();
 		if (prefsFile != null) PlayerPrefs.Load(prefsFile);
 		Application.LoadLevel(0);
+		Engine.Step(Frame);
 		Engine.Step(Frame);
 	}
 

@@ -202,7 +202,7 @@ public static class Scenes
 	static GameManager Level(GameType type, DayType day, float energy, float timeLimit, bool coins, bool rings)
 	{
 		canvas = Make("Canvas").transform;
-		GameObject managers = Make("GameManagers", null, typeof(GameManager), typeof(SimulatorManager), typeof(AdManager), typeof(TimeManager));
+		GameObject managers = Make("GameManagers", null, typeof(GameManager), typeof(SimulatorManager), typeof(AdManager));
 		var gm = managers.GetComponent<GameManager>();
 		gm.globalTimeScale = 1f;
 		(gm.coinObjectString, gm.energyObjectString, gm.ringObjectString) = ("Coin", "Battery", "Ring");
@@ -213,7 +213,7 @@ public static class Scenes
 		gm.passableRings = Add<PassableRings>("Rings");
 		(gm.passableRings.ringBigName, gm.passableRings.ringMediumName, gm.passableRings.ringSmallName) = ("Ring Big", "Ring Medium", "Ring Small");
 		managers.GetComponent<AdManager>().interstitialOnWin = true;
-		managers.GetComponent<TimeManager>().timeToComplete = timeLimit;
+		Add<TimeManager>("TimeManager").timeToComplete = timeLimit;
 		Add<VehicleList>("VehicleList");
 		var spawner = Add<SceneVehicleSpawner>("Spawner");
 		(spawner._gameType, spawner._dayType, spawner.startingPosition) = (type, day, spawner.transform);

@@ -131,13 +131,12 @@ namespace UnityEngine
 			foreach (Rigidbody rb in active.SelectMany(g => g.components.OfType<Rigidbody>())) rb.Move(dt);
 
 			Collider[] all = Colliders();
+			Rigidbody[] bodies = all.Select(c => c.attachedRigidbody).ToArray();
+			Bounds[] boxes = all.Select(c => c.bounds).ToArray();
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < all.Length; i++)
 				for (int j = i + 1; j < all.Length; j++)
-				{
-					Rigidbody ra = all[i].attachedRigidbody, rb = all[j].attachedRigidbody;
-					if ((ra || rb) && ra != rb && all[i].bounds.Intersects(all[j].bounds)) now.Add((all[i], all[j]));
-				}
+					if ((bodies[i] || bodies[j]) && !ReferenceEquals(bodies[i], bodies[j]) && boxes[i].Intersects(boxes[j])) now.Add((all[i], all[j]));
 
 			var stopped = new HashSet<Rigidbody>();
 			foreach (var (a, b) in now.ToArray())
