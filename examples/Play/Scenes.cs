@@ -289,9 +289,9 @@ public static class Scenes
 		Box("DeadZone", null, V(0, 0.5f, -30), V(3, 1, 3), "DeadZone");
 		GameObject box = MagicBox(V(30, 0.5f, -30));
 		Box("Oil", null, V(60, 0.5f, -30), V(3, 1, 3)).gameObject.AddComponent<Oil>();
-		Box("Wall", null, V(-60, 1, -30), V(6, 2, 1), "Untagged", false);
-		Box("Border", null, V(-90, 1, -30), V(6, 2, 1), "MapBorder", false);
-		Box("ParkingSpot", null, V(90, 1, 30), V(4, 3, 12)).gameObject.AddComponent<ParkingSpot>().timerText = Label("ParkingTimer", hud);
+		Box("Wall", null, V(-60, 1, -30), V(2, 2, 2), "Untagged", false);
+		Box("Border", null, V(-90, 1, -30), V(2, 2, 2), "MapBorder", false);
+		Box("ParkingSpot", null, V(90, 1, 30), V(12, 3, 5)).gameObject.AddComponent<ParkingSpot>().timerText = Label("ParkingTimer", hud);
 		var rotator = Add<RotatorOpenClose>("Rotator");
 		(rotator.topPause, rotator.bottomPause) = (1, 1);
 		var arm = Add<HingeJoint>("Arm", rotator.transform);
@@ -315,7 +315,7 @@ public static class Scenes
 		gm.useExplosions = true;
 		Pickup(gm.collectableObjects.transform, "Coin 100", "HundredCoins", 0, 30);
 		Pickup(gm.collectableObjects.transform, "Battery", "Battery", 30, 30);
-		Box("Wall", null, V(-30, 1, 30), V(6, 2, 1), "Untagged", false);
+		Box("Wall", null, V(-30, 1, 30), V(2, 2, 2), "Untagged", false);
 	}
 
 	static void Highway()
