@@ -291,7 +291,7 @@ public static class Scenes
 		Box("Oil", null, V(60, 0.5f, -30), V(3, 1, 3)).gameObject.AddComponent<Oil>();
 		Box("Wall", null, V(-60, 1, -30), V(2, 2, 2), "Untagged", false);
 		Box("Border", null, V(-90, 1, -30), V(2, 2, 2), "MapBorder", false);
-		Box("ParkingSpot", null, V(90, 1, 30), V(12, 3, 5)).gameObject.AddComponent<ParkingSpot>().timerText = Label("ParkingTimer", hud);
+		Box("ParkingSpot", null, V(90, 0.5f, 30), V(12, 3, 5)).gameObject.AddComponent<ParkingSpot>().timerText = Label("ParkingTimer", hud);
 		var rotator = Add<RotatorOpenClose>("Rotator");
 		(rotator.topPause, rotator.bottomPause) = (1, 1);
 		var arm = Add<HingeJoint>("Arm", rotator.transform);

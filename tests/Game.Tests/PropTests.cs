@@ -1,0 +1,66 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class PropTests : Play
+{
+	[Fact]
+	public void G8_TheMagicBoxPaysShowsTheTotalAndEndsTheRunAsAWin()
+	{
+		Start(1);
+		DriveInto("Coin 50", 0.9f);
+		DriveInto("MagicBox", 0.9f);
+		Assert.Contains(Player.totalCoins - 50, new[] { 1000, 2500, 5000, 7500, 10000, 20000 });
+		Assert.Equal((Player.totalCoins.ToString(), false, true), (Text("MagicBoxScore"), Shown("MagicBox"), Player.gameover));
+		Do("wait 3.5");
+		Assert.Equal((Player.totalCoins, 0f, false), (Pref("PlayerCoins"), Time.timeScale, Shown("GameOver")));
+	}
+
+	[Fact]
+	public void G8_MagicBoxBandsAtTheirEdges()
+	{
+		Start(1);
+		Collider box = Get<Collider>("MagicBox");
+		foreach (var (lucky, prize) in new[] { (0, 1000), (39, 1000), (40, 2500), (69, 2500), (70, 5000), (84, 5000), (85, 7500), (91, 7500), (92, 10000), (96, 10000), (97, 20000), (99, 20000) })
+		{
+			int seed = Enumerable.Range(0, 100000).First(s => { Random.InitState(s); return Random.Range(0, 100) == lucky; });
+			(Player.totalCoins, Player.gameover) = (0, false);
+			box.gameObject.SetActive(true);
+			Random.InitState(seed);
+			Car.SendMessage("OnTriggerEnter", box);
+			Assert.Equal(prize, Player.totalCoins);
+		}
+	}
+
+	[Fact]
+	public void G8_G13_ArenaSpawnsAIKnowsThePlayerAndGameWinPlaysTheArenaWin()
+	{
+		Start(4);
+		Assert.Equal(new[] { new Vector3(-20, 0.5f, 60), new Vector3(20, 0.5f, 60) }, Engine.Objects.Where(g => g.name == "AICar(Clone)").Select(g => g.transform.position));
+		Assert.Equal((Car, 1), (Object.FindObjectOfType<ArenaHandler>().playerCar, Pref("TotalArenaPlays")));
+		Do($"click {Car.name} GameWin");
+		Animator intro = Get<Animator>("Intro Camera");
+		Assert.Equal((true, "Anim_Camera_Arena_Win", true, true), (intro.enabled, intro.state, Get<Animator>("MagicBox").enabled, Car.GetComponent<Rigidbody>().isKinematic));
+		Do("wait 3.6");
+		Assert.Equal((false, false, true), (Shown("Intro Camera"), Car.GetComponent<Rigidbody>().isKinematic, Car.activeSelf));
+	}
+
+	[Fact]
+	public void G10_ParkingWhollyInsideForTheCountdownWinsAndPartlyOutResetsIt()
+	{
+		Start(1);
+		Do("goto ParkingSpot", "drive 1", "wait 0.3", "drive 0", "wait 0.5");
+		ParkingSpot spot = Get<ParkingSpot>("ParkingSpot");
+		Assert.Equal((false, 3f), (spot.playerInBounds, spot.timer));
+		Do("drive 1", "wait 0.3", "drive 0", "wait 1");
+		Assert.True(spot.playerInBounds);
+		Assert.InRange(spot.timer, 1.1f, 2.9f);
+		Assert.True(Shown("ParkingTimer"));
+		Do("drive 1", "wait 0.3", "drive 0", "wait 2");
+		Assert.Equal((false, 3f, false), (spot.playerInBounds, spot.timer, Shown("ParkingTimer")));
+		Do("drive -1", "wait 0.4", "drive 0", "wait 1");
+		Assert.True(spot.playerInBounds);
+		Do("wait 1.5");
+		Assert.Equal((false, false), (GameManager.I.inGame, spot.enabled));
+	}
+}
