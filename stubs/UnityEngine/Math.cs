@@ -97,7 +97,9 @@ namespace UnityEngine
 			get
 			{
 				double m12 = 2 * (y * z - w * x), m02 = 2 * (x * z + w * y), m22 = 1 - 2 * (x * x + y * y);
-				double m10 = 2 * (x * y + w * z), m11 = 1 - 2 * (x * x + z * z);
+				double m10 = 2 * (x * y + w * z), m11 = 1 - 2 * (x * x + z * z), m00 = 1 - 2 * (y * y + z * z), m01 = 2 * (x * y - w * z);
+				if (Math.Abs(m12) > 0.99999) // looking straight up or down: the roll is taken as 0
+					return new Vector3(m12 < 0 ? 90 : 270, Deg(Math.Atan2(m12 < 0 ? m01 : -m01, m00)), 0);
 				return new Vector3(Deg(Math.Asin(Math.Clamp(-m12, -1, 1))), Deg(Math.Atan2(m02, m22)), Deg(Math.Atan2(m10, m11)));
 			}
 		}

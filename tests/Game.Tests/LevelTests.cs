@@ -30,7 +30,8 @@ public class LevelTests : Play
 		Assert.Equal(("0 / 4", "0 / 3", 1, true), (Text("CoinsCount"), Text("RingsCount"), game.totalEnergyObjects, game.inGame));
 		Do("click GameplayMenu MainMenu", "wait 0.1");
 		Start(2);
-		Assert.Equal(("0 / 1", false), (Text("CoinsCount"), Shown("Rings Counter")));
+		Do("wait 2");
+		Assert.Equal(("0 / 1", false, "00:02"), (Text("CoinsCount"), Shown("Rings Counter"), Text("TimerText")));
 	}
 
 	[Fact]

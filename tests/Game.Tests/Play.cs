@@ -33,6 +33,14 @@ public abstract class Play
 	/// <summary>Drives into the object from eight metres and waits.</summary>
 	protected void DriveInto(string name, float seconds = 1f) => Do("goto " + name, "drive 1", "wait " + seconds, "drive 0");
 
+	/// <summary>The seconds of play until the condition holds (at most a minute).</summary>
+	protected static float Seconds(Func<bool> condition)
+	{
+		float start = Time.time;
+		for (int frame = 0; frame < 3000 && !condition(); frame++) Engine.Step(Host.Frame);
+		return Time.time - start;
+	}
+
 	/// <summary>What the scripts log while the action runs.</summary>
 	protected static string Log(Action action)
 	{

@@ -64,3 +64,36 @@ public class PropTests : Play
 		Assert.Equal((false, false), (GameManager.I.inGame, spot.enabled));
 	}
 }
+
+public class LevelPropTests : Play
+{
+	[Fact]
+	public void G16_OilRotatorCentreOfMassColliderFixLabelsAmbientAndMusic()
+	{
+		Start(1);
+		Assert.Equal(new Vector3(0, -0.3f, 0), Car.GetComponent<Rigidbody>().centerOfMass);
+		Assert.False(Get<Collider>("Gate").enabled);
+		HingeJoint arm = Get<HingeJoint>("Arm");
+		Assert.InRange(Seconds(() => arm.angle == 90f), 9.9f, 10.1f);
+		Assert.InRange(Seconds(() => arm.angle < 90f), 0.9f, 1.1f);
+		Assert.InRange(Seconds(() => arm.angle == 0f), 8.9f, 9.1f);
+		Assert.True(Get<Collider>("Gate").enabled);
+		DriveInto("Oil", 0.8f);
+		WheelCollider[] wheels = Car.GetComponentsInChildren<WheelCollider>();
+		Assert.All(wheels, w => Assert.Equal((0.25f, true), (w.sidewaysFriction.stiffness, w.GetComponent<RCCWheelSkidmarks>().oilMarks)));
+		Assert.True(Car.GetComponent<Rigidbody>().angularVelocity.y > 0);
+		Do("wait 2");
+		Assert.All(wheels, w => Assert.Equal((1f, false), (w.sidewaysFriction.stiffness, w.GetComponent<RCCWheelSkidmarks>().oilMarks)));
+
+		DriveInto("Coin 50", 0.9f);
+		Assert.Contains(Engine.Objects, g => g.name == "Taken Points(Clone)");
+		Do("wait 1");
+		Assert.DoesNotContain(Engine.Objects, g => g.name == "Taken Points(Clone)");
+
+		Assert.Equal(("Level Theme", false, false), (Get<AudioSource>("Music").clip.name, Get<AudioSource>("Wolf").isPlaying, Get<AudioSource>("Owl").isPlaying));
+		Host.Wait(100f - Time.time);
+		Assert.Equal(("Chase Theme", true, false), (Get<AudioSource>("Music").clip.name, Get<AudioSource>("Wolf").isPlaying, Get<AudioSource>("Owl").isPlaying));
+		Host.Wait(40f);
+		Assert.True(Get<AudioSource>("Owl").isPlaying);
+	}
+}
