@@ -105,7 +105,10 @@ public static class Scenes
 			foreach (float x in new[] { -0.9f, 0.9f })
 				Make("Wheel", car.transform, typeof(WheelCollider), typeof(RCCWheelSkidmarks)).transform.localPosition = V(x, -0.5f, z);
 		foreach (float x in new[] { -0.7f, 0.7f })
-			Add<Light>("Head light", car.transform).transform.localPosition = V(x, 0.3f, 2f);
+		{
+			var headLight = Add<Light>("Head light", car.transform);
+			(headLight.intensity, headLight.transform.localPosition) = (0.5f, V(x, 0.3f, 2f));
+		}
 		Add<TrailRenderer>("Trail", car.transform);
 		Add<ProjectorRotation>("Projector", car.transform);
 		Layer(car, 1);
