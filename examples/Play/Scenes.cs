@@ -48,6 +48,12 @@ public static class Scenes
 
 	static T Add<T>(string name, Transform parent = null) where T : Component => Make(name, parent, typeof(T)).GetComponent<T>();
 	static Vector3 V(float x, float y, float z) => new Vector3(x, y, z);
+
+	static Transform Place(GameObject g, Vector3 position)
+	{
+		g.transform.position = position;
+		return g.transform;
+	}
 	static Sprite Sprite(string name) => new Sprite { name = name };
 	static AudioClip Clip(string name, float length) => new AudioClip { name = name, length = length };
 
@@ -67,8 +73,7 @@ public static class Scenes
 
 	static BoxCollider Box(string name, Transform parent, Vector3 position, Vector3 size, string tag = "Untagged", bool trigger = true)
 	{
-		var c = Add<BoxCollider>(name, parent);
-		c.transform.position = position;
+		var c = Place(Make(name, parent, typeof(BoxCollider)), position).GetComponent<BoxCollider>();
 		c.size = size;
 		c.isTrigger = trigger;
 		c.tag = tag;
@@ -284,9 +289,8 @@ public static class Scenes
 		Pickup(items, "Battery", "Battery", -60, 30);
 		foreach (var (size, x) in new[] { ("Big", -30f), ("Medium", 0f), ("Small", 30f) })
 		{
-			GameObject ring = Make("Ring " + size, gm.passableRings.transform);
-			ring.transform.position = V(x, 0, 60);
-			Box("Pass " + size, ring.transform, V(x, 0.5f, 60), V(3, 3, 0.5f), "Ring" + size + "PassCollider");
+			Transform ring = Place(Make("Ring " + size, gm.passableRings.transform), V(x, 0, 60));
+			Box("Pass " + size, ring, V(x, 0.5f, 60), V(3, 3, 0.5f), "Ring" + size + "PassCollider");
 		}
 		Box("Water", null, V(-30, 0.5f, -30), V(3, 1, 3), "Water");
 		Box("DeadZone", null, V(0, 0.5f, -30), V(3, 1, 3), "DeadZone");
@@ -326,13 +330,11 @@ public static class Scenes
 		Level(GameType.highwayMode, DayType.day, 100f, 0f, false, false);
 		var roads = Add<RoadPooling>("Roads");
 		roads.distance = 100f;
-		roads.road = Enumerable.Range(0, 3).Select(i => Make("Road " + (i + 1), roads.transform).transform).ToArray();
-		for (int i = 0; i < 3; i++) roads.road[i].position = V(0, 0, i * 241.4f / 3);
+		roads.road = Enumerable.Range(0, 3).Select(i => Place(Make("Road " + (i + 1), roads.transform), V(0, 0, i * 241.4f / 3))).ToArray();
 		var traffic = Add<TrafficPooling>("Traffic");
 		traffic.distance = 600f;
 		traffic.trafficCars = Enumerable.Repeat((GameObject)Resources.Load("TrafficCar"), 4).ToArray();
-		traffic.trafficCarsSpawnLines = new[] { -2.2f, 0f, 2.2f }.Select((x, i) => Make("Lane " + (i + 1), traffic.transform).transform).ToArray();
-		for (int i = 0; i < 3; i++) traffic.trafficCarsSpawnLines[i].position = V(-2.2f + 2.2f * i, 0, 0);
+		traffic.trafficCarsSpawnLines = new[] { -2.2f, 0f, 2.2f }.Select((x, i) => Place(Make("Lane " + (i + 1), traffic.transform), V(x, 0, 0))).ToArray();
 		var coins = Add<CoinsPooling>("HighwayCoins");
 		coins.coins = Enumerable.Range(1, 3).Select(i => Box("Highway Coin " + i, coins.transform, V(0, 0.5f, 0), Vector3.one, "FiftyCoins").gameObject).ToArray();
 		var highway = Add<HighwayHandler>("Highway");
@@ -345,9 +347,7 @@ public static class Scenes
 		Level(GameType.arenaMode, DayType.day, 100f, 0f, false, false);
 		var arena = Add<ArenaHandler>("Arena");
 		arena.aiCars = new[] { (GameObject)Resources.Load("AICar") };
-		arena.spawnPoints = new[] { -20f, 20f }.Select(x => Make("AI Spawn", arena.transform).transform).ToArray();
-		arena.spawnPoints[0].position = V(-20, 0.5f, 60);
-		arena.spawnPoints[1].position = V(20, 0.5f, 60);
+		arena.spawnPoints = new[] { -20f, 20f }.Select(x => Place(Make("AI Spawn", arena.transform), V(x, 0.5f, 60))).ToArray();
 		Make("Intro Camera", null, typeof(Camera), typeof(Animator)).GetComponent<Animator>().enabled = false;
 		MagicBox(V(0, 0.5f, 30));
 	}

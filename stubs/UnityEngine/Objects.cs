@@ -48,8 +48,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
@@ -89,7 +87,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
-		public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
 		public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
@@ -195,8 +192,6 @@ namespace UnityEngine
 
 		public Transform parent { get => parentTransform; set => SetParent(value); }
 		public Transform root => parent ? parent.root : this;
-		public int childCount => children.Count;
-		public Transform GetChild(int index) => children[index];
 
 		/// <summary>Keeps the world position and rotation, as Unity does.</summary>
 		public void SetParent(Transform newParent)
