@@ -57,7 +57,7 @@ public class Host
 		return result;
 	}
 
-	static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+	static float Number(string s) => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : 0f;
 
 	/// <summary>Calls the method on the active object as a button's click would.</summary>
 	static string Click(string objectName, string method, string argument)
@@ -69,13 +69,14 @@ public class Host
 		{
 			MethodInfo m = script.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			if (m == null || m.GetParameters().Length > 1) continue;
-			object[] args = m.GetParameters().Select(p => p.ParameterType == typeof(GameObject)
-				? Engine.Objects.FirstOrDefault(g => g.name == argument)
-				: Convert.ChangeType(argument, p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
 			try
 			{
+				object[] args = m.GetParameters().Select(p => p.ParameterType == typeof(GameObject)
+					? Engine.Objects.FirstOrDefault(g => g.name == argument)
+					: Convert.ChangeType(argument, p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
 				if (m.Invoke(script, args) is IEnumerator routine) script.StartCoroutine(routine);
 			}
+			catch (FormatException) { return method + " can't take \"" + argument + "\""; }
 			catch (TargetInvocationException e) { return "Error: " + e.InnerException.Message; }
 			return "";
 		}
