@@ -29,7 +29,7 @@ public class RCCCarControllerV2 : MonoBehaviour {
 		if(throttle != 0){
 			forwardSpeed += throttle * acceleration * Time.deltaTime;
 		}else{
-			forwardSpeed = forwardSpeed > 0 ? Mathf.Clamp(forwardSpeed - brake * Time.deltaTime, 0, forwardSpeed) : Mathf.Clamp(forwardSpeed + brake * Time.deltaTime, forwardSpeed, 0);
+			forwardSpeed -= Mathf.Clamp(forwardSpeed, -brake * Time.deltaTime, brake * Time.deltaTime);
 		}
 		rigid.velocity = transform.forward * Mathf.Clamp(forwardSpeed, -maxspeed / 3.6f / 4f, maxspeed / 3.6f);
 	}
