@@ -35,13 +35,20 @@ namespace UnityEngine
 		/// <summary>Destroys the scene and forgets scenes, prefabs, PlayerPrefs, time and input.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject g in objects.ToArray()) Kill(g);
+			ClearScene();
 			foreach (GameObject g in prefabs.Values.ToArray()) Kill(g);
-			objects.Clear(); scripts.Clear(); doomed.Clear(); scenes.Clear(); prefabs.Clear();
+			scenes.Clear(); prefabs.Clear();
 			PlayerPrefs.DeleteAll(); PlayerPrefs.file = null; OpenedURLs.Clear(); axes.Clear(); pressed.Clear(); keysDown.Clear();
 			QuitRequested = false; frame = 0; pendingScene = -1; loadedLevel = 0; time = fixedTime = realTime = 0;
 			Time.timeScale = 1f; Time.deltaTime = 0f; AudioListener.volume = 1f; QualitySettings.level = 0;
-			Physics.contacts.Clear(); Random.InitState(0);
+			Random.InitState(0);
+		}
+
+		/// <summary>Destroys every object of the loaded scene.</summary>
+		static void ClearScene()
+		{
+			foreach (GameObject g in objects.ToArray()) Kill(g);
+			objects.Clear(); scripts.Clear(); doomed.Clear(); Physics.contacts.Clear();
 		}
 
 		public static void AddScene(string name, Action build) => scenes.Add((name, build));
@@ -91,8 +98,7 @@ namespace UnityEngine
 
 		static void Load()
 		{
-			foreach (GameObject g in objects.ToArray()) Kill(g);
-			objects.Clear(); scripts.Clear(); doomed.Clear(); Physics.contacts.Clear();
+			ClearScene();
 			loadedLevel = pendingScene;
 			pendingScene = -1;
 			buildingScene = true;

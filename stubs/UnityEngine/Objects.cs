@@ -29,13 +29,10 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original) where T : Object => (T)(Object)Engine.Clone((GameObject)(Object)original);
 
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-		{
-			GameObject clone = Engine.Clone((GameObject)(Object)original, position, rotation);
-			return (T)(Object)clone;
-		}
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
+			(T)(Object)Engine.Clone((GameObject)(Object)original, position, rotation);
 
-		public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 		public static Object FindObjectOfType(Type type) => Engine.Active().SelectMany(g => g.components).FirstOrDefault(type.IsInstanceOfType);
 		public static T[] FindObjectsOfType<T>() where T : Object => Engine.Active().SelectMany(g => g.components).OfType<T>().ToArray();
 	}
@@ -70,7 +67,7 @@ namespace UnityEngine
 			if (!value)
 				foreach (MonoBehaviour m in GetComponentsInChildren<MonoBehaviour>()) m.routines.Clear();
 			active = value;
-			if (value) foreach (GameObject g in Engine.Subtree(this)) Engine.Wake(g);
+			if (value) Engine.Wake(this);
 		}
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));

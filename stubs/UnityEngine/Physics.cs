@@ -115,14 +115,14 @@ namespace UnityEngine
 	{
 		internal static readonly HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 
-		static Collider[] Colliders() => Engine.Active().SelectMany(g => g.components.OfType<Collider>())
+		static Collider[] Colliders(IEnumerable<GameObject> active) => active.SelectMany(g => g.components.OfType<Collider>())
 			.Where(c => c.enabled && !(c is WheelCollider)).ToArray();
 
 		/// <summary>One fixed step: hinges turn, bodies move, overlaps send their messages, and a
 		/// body that runs into a solid collider stops where it was.</summary>
 		internal static void Step(float dt)
 		{
-			GameObject[] active = Engine.Active().ToArray();
+			IEnumerable<GameObject> active = Engine.Active();
 			foreach (HingeJoint h in active.SelectMany(g => g.components.OfType<HingeJoint>()))
 			{
 				float a = h.angle + h.motor.targetVelocity * dt;
@@ -130,7 +130,7 @@ namespace UnityEngine
 			}
 			foreach (Rigidbody rb in active.SelectMany(g => g.components.OfType<Rigidbody>())) rb.Move(dt);
 
-			Collider[] all = Colliders();
+			Collider[] all = Colliders(active);
 			Rigidbody[] bodies = all.Select(c => c.attachedRigidbody).ToArray();
 			Bounds[] boxes = all.Select(c => c.bounds).ToArray();
 			var now = new HashSet<(Collider, Collider)>();
@@ -143,7 +143,7 @@ namespace UnityEngine
 			{
 				bool trigger = a.isTrigger || b.isTrigger;
 				if (trigger) Both(a, b, contacts.Contains((a, b)) ? "OnTriggerStay" : "OnTriggerEnter");
-				else if (!contacts.Contains((a, b)))
+				else
 				{
 					Vector3 va = a.attachedRigidbody ? a.attachedRigidbody.velocity : Vector3.zero;
 					Vector3 vb = b.attachedRigidbody ? b.attachedRigidbody.velocity : Vector3.zero;
@@ -184,7 +184,7 @@ namespace UnityEngine
 			hitInfo = default;
 			Vector3 d = direction.normalized;
 			float best = maxDistance;
-			foreach (Collider c in Colliders().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0))
+			foreach (Collider c in Colliders(Engine.Active()).Where(c => (layerMask & (1 << c.gameObject.layer)) != 0))
 			{
 				Bounds b = c.bounds;
 				if (b.Contains(origin)) continue;
