@@ -29,6 +29,8 @@ public class Oil : MonoBehaviour {
 
 		GameObject player = GameObject.FindGameObjectWithTag("Player");
 		wheelColliders = player.GetComponentsInChildren<WheelCollider>();
+		// Already slipping: the slip under way keeps the wheels' own grip and restores it.
+		if (wheelColliders[0].GetComponent<RCCWheelSkidmarks>().oilMarks) yield break;
 		defaultSlips = new float[wheelColliders.Length];
 		frictionCurves = new WheelFrictionCurve[wheelColliders.Length];
 

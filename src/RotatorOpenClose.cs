@@ -11,6 +11,7 @@ public class RotatorOpenClose : MonoBehaviour {
 	private JointMotor armMotor;
 	public int topPause;
 	public int bottomPause;
+	private bool pausing;
 
 	// Use this for initialization
 	void Start () {
@@ -20,14 +21,15 @@ public class RotatorOpenClose : MonoBehaviour {
 	
 	// Update is called once per frame
 	void FixedUpdate () {
-		// The arm reverses only when the angle lands exactly on 90 or 0. A new coroutine starts on
-		// each physics step where that holds.
-		if (arm.angle == 90f)
+		// The arm reverses once it reaches 90 or 0 while turning that way, one pause at a time.
+		if (!pausing && arm.angle >= 90f && arm.motor.targetVelocity >= 0)
 		{
+			pausing = true;
 			StartCoroutine(DelayedBack());
 		}
-		if (arm.angle == 0f)
+		if (!pausing && arm.angle <= 0f && arm.motor.targetVelocity <= 0)
 		{
+			pausing = true;
 			StartCoroutine(DelayedForward());
 		}
 	}
@@ -40,6 +42,7 @@ public class RotatorOpenClose : MonoBehaviour {
 		m.targetVelocity = -10;
 		m.force = 99999;
 		arm.motor = m;
+		pausing = false;
 	}
 
 	IEnumerator DelayedForward()
@@ -50,5 +53,6 @@ public class RotatorOpenClose : MonoBehaviour {
 		m.targetVelocity = 10;
 		m.force = 99999;
 		arm.motor = m;
+		pausing = false;
 	}
 }

@@ -21,13 +21,13 @@ public class StarBar : MonoBehaviour {
 	void Update () {
 		playerHealth = playerCar.GetComponent<PlayerHealth>().currentHealth;
 		
-		// Health above 75 shows three stars, 51–75 shows two, exactly 50 shows one, and 25 or less
-		// shows none. Values above 25 and below 50 keep the previous sprite.
+		// Health above 75 shows three stars, 51–75 shows two, 26–50 shows one, and 25 or less
+		// shows none.
 		if(playerHealth > 75){
 			currentStars.sprite = threestars;
 		} else if (playerHealth > 50 && playerHealth <=75){
 			currentStars.sprite = twostars;
-		} else if (playerHealth == 50){
+		} else if (playerHealth > 25){
 			currentStars.sprite = onestar;
 		} else if (playerHealth <= 25){
 			currentStars.sprite = nostars;

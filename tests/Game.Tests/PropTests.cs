@@ -77,12 +77,17 @@ public class LevelPropTests : Play
 		Assert.InRange(Seconds(() => arm.angle == 90f), 9.9f, 10.1f);
 		Assert.InRange(Seconds(() => arm.angle < 90f), 0.9f, 1.1f);
 		Assert.InRange(Seconds(() => arm.angle == 0f), 8.9f, 9.1f);
+		arm.useLimits = false;
+		Seconds(() => arm.angle > 90f);
+		Assert.InRange(Seconds(() => arm.angle < 90f), 1.9f, 2.2f);
 		Assert.True(Get<Collider>("Gate").enabled);
 		DriveInto("Oil", 0.8f);
 		WheelCollider[] wheels = Car.GetComponentsInChildren<WheelCollider>();
 		Assert.All(wheels, w => Assert.Equal((0.25f, true), (w.sidewaysFriction.stiffness, w.GetComponent<RCCWheelSkidmarks>().oilMarks)));
 		Assert.True(Car.GetComponent<Rigidbody>().angularVelocity.y > 0);
-		Do("wait 2");
+		Do("wait 1");
+		Find("Oil").SendMessage("OnTriggerEnter", Get<Collider>("Chasis"));
+		Do("wait 1");
 		Assert.All(wheels, w => Assert.Equal((1f, false), (w.sidewaysFriction.stiffness, w.GetComponent<RCCWheelSkidmarks>().oilMarks)));
 
 		DriveInto("Coin 50", 0.9f);
@@ -93,7 +98,9 @@ public class LevelPropTests : Play
 		Assert.Equal(("Level Theme", false, false), (Get<AudioSource>("Music").clip.name, Get<AudioSource>("Wolf").isPlaying, Get<AudioSource>("Owl").isPlaying));
 		Host.Wait(100f - Time.time);
 		Assert.Equal(("Chase Theme", true, false), (Get<AudioSource>("Music").clip.name, Get<AudioSource>("Wolf").isPlaying, Get<AudioSource>("Owl").isPlaying));
-		Host.Wait(40f);
+		Host.Wait(4.5f);
+		Assert.False(Get<AudioSource>("Wolf").isPlaying);
+		Host.Wait(35.5f);
 		Assert.True(Get<AudioSource>("Owl").isPlaying);
 	}
 }

@@ -66,7 +66,7 @@ public class ViewTests : Play
 		Start(1);
 		Do("wait 0.2");
 		Assert.Equal(("1000", 1f, "MonsterTruckHummer\n\rHull Armor: 4"), (Text("ScoreText"), Get<UIBarScript>("Score").NewValue, Text("CarInfo")));
-		foreach (var (health, stars) in new[] { (100f, "3 stars"), (75f, "2 stars"), (50f, "1 star"), (40f, "1 star"), (25f, "no stars"), (40f, "no stars"), (60f, "2 stars") })
+		foreach (var (health, stars) in new[] { (100f, "3 stars"), (75f, "2 stars"), (50f, "1 star"), (40f, "1 star"), (25f, "no stars"), (40f, "1 star"), (60f, "2 stars") })
 		{
 			Car.GetComponent<PlayerHealth>().currentHealth = health;
 			Do("wait 0.02");
