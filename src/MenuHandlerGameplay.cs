@@ -198,7 +198,7 @@ public class MenuHandlerGameplay : MonoBehaviour
     //ativa e desativa o som
     public void EnableSound()
     {
-        if (PlayerPrefs.GetInt("PlayerVolume") == 0)
+        if (PlayerPrefs.GetInt("PlayerVolume", 1) == 0)
         {
             PlayerPrefs.SetInt("PlayerVolume", 1);
             AudioListener.volume = 1;

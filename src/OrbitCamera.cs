@@ -27,7 +27,7 @@ public class OrbitCamera : MonoBehaviour
     {
         if (target)
         {
-            x += xSpeed * 0.02f + 20f * Time.deltaTime;
+            x += xSpeed * Time.deltaTime + 20f * Time.deltaTime;
             smoothX = Mathf.Lerp(smoothX, x, Time.deltaTime * 5f);
             smoothY = Mathf.Lerp(smoothY, y, Time.deltaTime * 5f);
             y = ClampAngle(y, yMinLimit, yMaxLimit);

@@ -94,7 +94,7 @@ public class SceneVehicleSpawner : MonoBehaviour {
 			RoadPooling.Instance.Initializing();
 			TrafficPooling.Instance.Initializing();
 			CoinsPooling.Instance.Initializing();
-			spawnedVehicle.GetComponent<Rigidbody>().AddRelativeForce(spawnedVehicle.transform.forward * 250f, ForceMode.Acceleration);
+			spawnedVehicle.GetComponent<Rigidbody>().AddRelativeForce(Vector3.forward * 250f, ForceMode.Acceleration);
 			spawnedVehicle.GetComponent<RCCCarControllerV2>().highwayMode = true;
 			spawnedVehicle.GetComponent<RCCCarControllerV2>().highspeedsteerAngle = 15f;
 			spawnedVehicle.AddComponent<PlayerHandler>();

@@ -12,9 +12,8 @@ public class ScoreUI : MonoBehaviour {
 		
 		int currentScore = BMBSingleton<GameManager>.I.currentLevelScore;
 		
-		// The bar value is the score divided by 1000. Integer division here turns 2500 into 2,
-		// while the loop gives 2.5.
-		bar.NewValue = (int)(currentScore/1000);
+		// The bar value is the score divided by 1000.
+		bar.NewValue = currentScore/1000f;
 		
 		StartCoroutine(StartUpdate());
 	}
