@@ -511,8 +511,8 @@ public class PlayerHandler : MonoBehaviour
 	/// </summary>
 	void CheckNearMiss()
 	{
-		Debug.DrawRay (transform.position, Quaternion.AngleAxis(15f + 0, transform.forward) * -transform.right * 1.5f, Color.white);
-		Debug.DrawRay (transform.position, Quaternion.AngleAxis(-15f - 0, transform.forward) * transform.right * 1.5f, Color.white);
+		Debug.DrawRay (transform.position, Quaternion.AngleAxis(15f, transform.forward) * -transform.right * 1.5f, Color.white);
+		Debug.DrawRay (transform.position, Quaternion.AngleAxis(-15f, transform.forward) * transform.right * 1.5f, Color.white);
 		Debug.DrawRay (transform.position, -transform.right * 1f, Color.white);
 		Debug.DrawRay (transform.position, transform.right * 1f, Color.white);
 
@@ -520,7 +520,7 @@ public class PlayerHandler : MonoBehaviour
 
 		// On each side, a ray tilted 15 degrees reaching 1.5 and a straight ray reaching 1 both
 		// count.
-		if (Physics.Raycast (player.transform.position, Quaternion.AngleAxis(15f + 0, transform.forward) * -transform.right, out hit, 1.5f, trafficCarsLayer) ||
+		if (Physics.Raycast (player.transform.position, Quaternion.AngleAxis(15f, transform.forward) * -transform.right, out hit, 1.5f, trafficCarsLayer) ||
 			Physics.Raycast (player.transform.position, -transform.right, out hit, 1f, trafficCarsLayer))
 		{
 			currentTrafficCarNameLeft = hit.transform.name;
@@ -545,7 +545,7 @@ public class PlayerHandler : MonoBehaviour
 			}
 		}
 
-		if (Physics.Raycast (player.transform.position, Quaternion.AngleAxis(-15f - 0, transform.forward) * transform.right, out hit, 1.5f, trafficCarsLayer) ||
+		if (Physics.Raycast (player.transform.position, Quaternion.AngleAxis(-15f, transform.forward) * transform.right, out hit, 1.5f, trafficCarsLayer) ||
 			Physics.Raycast (player.transform.position, transform.right, out hit, 1f, trafficCarsLayer)) 
 		{
 			currentTrafficCarNameRight = hit.transform.name;
@@ -618,7 +618,7 @@ public class PlayerHandler : MonoBehaviour
 		int currentCoins = PlayerPrefs.GetInt("PlayerCoins");
 		// Only sources that exist now are muted at the end. Anything created during the wait keeps
 		// playing.
-		AudioSource[] allSources = FindObjectsOfType<AudioSource>() as AudioSource[];
+		AudioSource[] allSources = FindObjectsOfType<AudioSource>();
         yield return new WaitForSeconds(0.25f);
 		MenuHandlerGameplay.Instance.gameplayCanvas.SetActive(false);
 		PlayerPrefs.SetInt("PlayerCoins", (int)(currentCoins + totalCoins + overSpeedCoins));
@@ -658,9 +658,9 @@ public class PlayerHandler : MonoBehaviour
 	
 	public IEnumerator GameWin()
 	{
-		MagicBox magixBox = (MagicBox)FindObjectOfType(typeof(MagicBox));
+		MagicBox magicBox = (MagicBox)FindObjectOfType(typeof(MagicBox));
 		introCam.SetActive(true);
-		magixBox.gameObject.SendMessage("AnimateBox");
+		magicBox.gameObject.SendMessage("AnimateBox");
 		playerRigid.isKinematic = true;
 		introCam.GetComponent<Animator>().enabled = true;
 	    introCam.GetComponent<Animator>().Play("Anim_Camera_Arena_Win");
