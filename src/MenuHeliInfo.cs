@@ -16,7 +16,7 @@ public class MenuHeliInfo : BMBSingleton<MenuHeliInfo> {
 		// currentHealth 100 with damagePerHit 25 gives "4". The "N0" format rounds to a whole
 		// number and adds group separators.
 		string playerCarCurrentHealth = (playerCarHealth.currentHealth/playerCarHealth.damagePerHit).ToString("N0");
-		string selectedPlayerCarName = playerCar.gameObject.name.ToString();
+		string selectedPlayerCarName = playerCar.gameObject.name;
 		selectedPlayerCarName = selectedPlayerCarName.Replace("(Clone)", string.Empty);
 		// Start and ChangeVehicleInfo build the same text, so change both together.
 		this.gameObject.GetComponent<Text> ().text = selectedPlayerCarName + "\n\r" + "Hull Armor: " + playerCarCurrentHealth;
@@ -26,7 +26,7 @@ public class MenuHeliInfo : BMBSingleton<MenuHeliInfo> {
 		GameObject playerCar = GameObject.FindGameObjectWithTag("Player");
 		PlayerHealth playerCarHealth = playerCar.GetComponent<PlayerHealth>();
 		string playerCarCurrentHealth = (playerCarHealth.currentHealth/playerCarHealth.damagePerHit).ToString("N0");
-		string selectedPlayerCarName = playerCar.gameObject.name.ToString();	
+		string selectedPlayerCarName = playerCar.gameObject.name;	
 		selectedPlayerCarName = selectedPlayerCarName.Replace("(Clone)", string.Empty);
 		this.gameObject.GetComponent<Text> ().text = selectedPlayerCarName + "\n\r" + "Hull Armor: " + playerCarCurrentHealth;
 	}

@@ -25,7 +25,7 @@ public class StarsManager : MonoBehaviour {
 	/// </summary>
 	public void MenuSetStarsData(){
 
-		var index = this.gameObject.name.ToString();
+		var index = this.gameObject.name;
 
 		var barsForTime = oneStarTime.ToString() + "," + twoStarsTime.ToString() + "," + threeStarsTime.ToString();
 		PlayerPrefs.SetString("starTimesData_" + "Level " + index, barsForTime);
