@@ -5,7 +5,7 @@ using Xunit;
 public class FailTests : Play
 {
 	[Fact]
-	public void G5_WaterFailsWithTheGameOverPanel()
+	public void WaterFailsWithTheGameOverPanel()
 	{
 		Start(1);
 		DriveInto("Water", 0.9f);
@@ -15,7 +15,7 @@ public class FailTests : Play
 	}
 
 	[Fact]
-	public void G5_DeadZoneRunsGameOverSavesCoinsStopsTimeAndQuietsAllButMusic()
+	public void DeadZoneRunsGameOverSavesCoinsStopsTimeAndQuietsAllButMusic()
 	{
 		PlayerPrefs.SetInt("PlayerCoins", 10);
 		Start(1);
@@ -30,7 +30,7 @@ public class FailTests : Play
 	}
 
 	[Fact]
-	public void G5_G9_CountdownShowsTimeLeftAndFailsAtZero()
+	public void CountdownShowsTimeLeftAndFailsAtZero()
 	{
 		Start(1);
 		Assert.Equal("01:30", Text("TimerText"));
@@ -45,7 +45,7 @@ public class FailTests : Play
 	}
 
 	[Fact]
-	public void G7_HardHitsCostScoreAndHealthUntilTheLevelFails()
+	public void HardHitsCostScoreAndHealthUntilTheLevelFails()
 	{
 		Start(1);
 		DriveInto("Border");
@@ -60,7 +60,7 @@ public class FailTests : Play
 	}
 
 	[Fact]
-	public void G7_WithExplosionsAHardHitExplodesAndFails()
+	public void WithExplosionsAHardHitExplodesAndFails()
 	{
 		Start(2);
 		DriveInto("Wall");
@@ -68,7 +68,7 @@ public class FailTests : Play
 	}
 
 	[Fact]
-	public void G6_EnergyDrainsWarnsOnceBelowFiveAndABatteryRefills()
+	public void EnergyDrainsWarnsOnceBelowFiveAndABatteryRefills()
 	{
 		Start(2);
 		Do("drive -1", "wait 2");
@@ -93,7 +93,7 @@ public class FailTests : Play
 	}
 
 	[Fact]
-	public void G5_AnEmptyBatteryRunsGameOverOutsideTheArenaAndFailsInIt()
+	public void AnEmptyBatteryRunsGameOverOutsideTheArenaAndFailsInIt()
 	{
 		Start(2);
 		Player.totalEnergy = 0.01f;

@@ -8,7 +8,7 @@ public class HighwayTests : Play
 	static readonly float[] Lanes = { -2.2f, 0f, 2.2f };
 
 	[Fact]
-	public void G12_RoadTrafficAndCoinsArePlacedAheadAndRecycled()
+	public void RoadTrafficAndCoinsArePlacedAheadAndRecycled()
 	{
 		Start(3);
 		Assert.Equal((1, true, 15f), (Pref("TotalHighwayPlays"), Car.GetComponent<RCCCarControllerV2>().highwayMode, Car.GetComponent<RCCCarControllerV2>().highspeedsteerAngle));
@@ -32,7 +32,7 @@ public class HighwayTests : Play
 	}
 
 	[Fact]
-	public void G12_TrafficCruisesBrakesCrashesAndRecoversNearMissesPayAndHittingTrafficEndsTheRun()
+	public void TrafficCruisesBrakesCrashesAndRecoversNearMissesPayAndHittingTrafficEndsTheRun()
 	{
 		Start(3);
 		Do("wait 0.2");

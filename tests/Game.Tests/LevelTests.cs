@@ -6,7 +6,7 @@ using Xunit;
 public class LevelTests : Play
 {
 	[Fact]
-	public void G1_SpawnsTheChosenCarWithCameraPlaysAndDayOrNightLights()
+	public void SpawnsTheChosenCarWithCameraPlaysAndDayOrNightLights()
 	{
 		Start(1);
 		Assert.Equal((Vector3.zero, 1), (Car.transform.position, Pref("FreeRoamPlays")));
@@ -22,7 +22,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void G2_LevelStartReadsStarDataAndCountsPickups()
+	public void LevelStartReadsStarDataAndCountsPickups()
 	{
 		Start(1);
 		GameManager game = GameManager.I;
@@ -35,7 +35,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void G3_PickupsPayCountShowTheirPointsAndAddTime()
+	public void PickupsPayCountShowTheirPointsAndAddTime()
 	{
 		Start(1);
 		DriveInto("Coin 50", 0.9f);
@@ -55,7 +55,7 @@ public class LevelTests : Play
 public class WinTests : Play
 {
 	[Fact]
-	public void G4_TheLastCoinWinsStarsCoinsUnlockAndThePanel()
+	public void TheLastCoinWinsStarsCoinsUnlockAndThePanel()
 	{
 		Start(1);
 		string log = Log(() =>
@@ -71,7 +71,7 @@ public class WinTests : Play
 	}
 
 	[Fact]
-	public void G4_ReplayStarsFromThresholdsSavedOnlyWhenBetterAndNoMoreUnlock()
+	public void ReplayStarsFromThresholdsSavedOnlyWhenBetterAndNoMoreUnlock()
 	{
 		foreach (var (key, value) in new[] { ("Level 1_currentLevelStars", 2), ("passOnce_Level 1", 1), ("unlockedLevelCount", 1) })
 			PlayerPrefs.SetInt(key, value);

@@ -6,7 +6,7 @@ using Xunit;
 public class MenuTests : Play
 {
 	[Fact]
-	public void M1_FirstRunStoresCoinsAndSoundAndTheLabelFollowsTheCoins()
+	public void FirstRunStoresCoinsAndSoundAndTheLabelFollowsTheCoins()
 	{
 		Do("wait 0.1");
 		Assert.Equal((0, 1), (Pref("PlayerCoins"), Pref("PlayerVolume")));
@@ -16,7 +16,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void M2_PanelsToggleAndEscapeOpensTheExitPanelLater()
+	public void PanelsToggleAndEscapeOpensTheExitPanelLater()
 	{
 		Do("click MainMenu EnableMenu GetCoins");
 		Assert.Equal(new[] { "GetCoins", "Logo", "TopBar" }, Find("Canvas").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name));
@@ -35,7 +35,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void M3_SoundFlipsInTheMenuAndTheLevelAppliesIt()
+	public void SoundFlipsInTheMenuAndTheLevelAppliesIt()
 	{
 		Do("click MainMenu EnableSound");
 		Assert.Equal((0, 0f, "sound off"), (Pref("PlayerVolume"), AudioListener.volume, Sprite("SoundButton")));
@@ -46,7 +46,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void M4_GraphicsSetTheQualityLevel()
+	public void GraphicsSetTheQualityLevel()
 	{
 		Do("click MainMenu HighGraphics");
 		Assert.Equal(5, QualitySettings.GetQualityLevel());
@@ -57,14 +57,14 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void M5_RewardedCoinsOnlyOnSuccess()
+	public void RewardedCoinsOnlyOnSuccess()
 	{
 		Do("click MainMenu EarnVirtualItem true", "click MainMenu EarnVirtualItem false");
 		Assert.Equal(1500, Pref("PlayerCoins"));
 	}
 
 	[Fact]
-	public void M6_ShowroomSpawnsCarsStepsWithCoolDownAndShowsTheirInfo()
+	public void ShowroomSpawnsCarsStepsWithCoolDownAndShowsTheirInfo()
 	{
 		Do("wait 0.5", "click MainMenu ShowroomMenu", "wait 0.2");
 		Assert.True(Shown("Showroom"));
@@ -78,7 +78,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void M7_BuyingNeedsCoinsAndForbiddenCarsCannotBeSelected()
+	public void BuyingNeedsCoinsAndForbiddenCarsCannotBeSelected()
 	{
 		Do("wait 0.5", "click MainMenu ShowroomMenu", "wait 0.5", "click Garage positiveCarIndex");
 		Assert.Equal((true, false, "1000"), (Shown("BuyButton"), Shown("SelectButton"), Text("Price")));
@@ -97,7 +97,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void M8_TheChosenCarIsTheOneTheLevelSpawns()
+	public void TheChosenCarIsTheOneTheLevelSpawns()
 	{
 		PlayerPrefs.SetInt("OwnedCarIndex1", 1);
 		Do("wait 0.5", "click MainMenu ShowroomMenu", "wait 0.5", "click Garage positiveCarIndex", "click SelectButton SelectedCar");
@@ -107,7 +107,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void M9_LevelListStoresTheChoiceAndShowsStarsAndUnlocks()
+	public void LevelListStoresTheChoiceAndShowsStarsAndUnlocks()
 	{
 		PlayerPrefs.SetInt("Level 1_currentLevelStars", 2);
 		PlayerPrefs.SetInt("unlockedLevelCount", 1);
@@ -122,7 +122,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void M10_StartSceneLoadsTheChosenLevelOneSecondLater()
+	public void StartSceneLoadsTheChosenLevelOneSecondLater()
 	{
 		Do("wait 0.1", "click MainMenu EnableMenu FreeRideStages", "click 1 OnClick", "click MainMenu StartScene", "wait 0.9");
 		Assert.Equal("Main Menu", Application.loadedLevelName);
@@ -131,7 +131,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void M11_LinksAndQuitReachTheHost()
+	public void LinksAndQuitReachTheHost()
 	{
 		Do("click MainMenu OpenURL https://example.org/more", "click MainMenu Exit");
 		Assert.Equal(("https://example.org/more", true), (Engine.OpenedURLs.Single(), Engine.QuitRequested));
@@ -142,7 +142,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void G17_PushNotificationsRegisterTheKeyAndHandler()
+	public void PushNotificationsRegisterTheKeyAndHandler()
 	{
 		Assert.Equal(("game-app-id", true), (OneSignal.appId, OneSignal.inAppAlerts));
 		Assert.NotNull(OneSignal.notificationDelegate);

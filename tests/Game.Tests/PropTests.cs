@@ -5,7 +5,7 @@ using Xunit;
 public class PropTests : Play
 {
 	[Fact]
-	public void G8_TheMagicBoxPaysShowsTheTotalAndEndsTheRunAsAWin()
+	public void TheMagicBoxPaysShowsTheTotalAndEndsTheRunAsAWin()
 	{
 		Start(1);
 		DriveInto("Coin 50", 0.9f);
@@ -17,7 +17,7 @@ public class PropTests : Play
 	}
 
 	[Fact]
-	public void G8_MagicBoxBandsAtTheirEdges()
+	public void MagicBoxBandsAtTheirEdges()
 	{
 		Start(1);
 		Collider box = Get<Collider>("MagicBox");
@@ -33,7 +33,7 @@ public class PropTests : Play
 	}
 
 	[Fact]
-	public void G8_G13_ArenaSpawnsAIKnowsThePlayerAndGameWinPlaysTheArenaWin()
+	public void ArenaSpawnsAIKnowsThePlayerAndGameWinPlaysTheArenaWin()
 	{
 		Start(4);
 		Assert.Equal(new[] { new Vector3(-20, 0.5f, 60), new Vector3(20, 0.5f, 60) }, Engine.Objects.Where(g => g.name == "AICar(Clone)").Select(g => g.transform.position));
@@ -46,7 +46,7 @@ public class PropTests : Play
 	}
 
 	[Fact]
-	public void G10_ParkingWhollyInsideForTheCountdownWinsAndPartlyOutResetsIt()
+	public void ParkingWhollyInsideForTheCountdownWinsAndPartlyOutResetsIt()
 	{
 		Start(1);
 		Do("goto ParkingSpot", "drive 1", "wait 0.3", "drive 0", "wait 0.5");
@@ -68,7 +68,7 @@ public class PropTests : Play
 public class LevelPropTests : Play
 {
 	[Fact]
-	public void G16_OilRotatorCentreOfMassColliderFixLabelsAmbientAndMusic()
+	public void OilRotatorCentreOfMassColliderFixLabelsAmbientAndMusic()
 	{
 		Start(1);
 		Assert.Equal(new Vector3(0, -0.3f, 0), Car.GetComponent<Rigidbody>().centerOfMass);

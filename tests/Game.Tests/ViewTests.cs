@@ -5,7 +5,7 @@ using Xunit;
 public class ViewTests : Play
 {
 	[Fact]
-	public void G11_LevelMenuFreezesResumesResetsRestartsAndLeaves()
+	public void LevelMenuFreezesResumesResetsRestartsAndLeaves()
 	{
 		Start(1);
 		Do("click GameplayMenu OptionsMenu");
@@ -29,7 +29,7 @@ public class ViewTests : Play
 	}
 
 	[Fact]
-	public void G14_CamerasFollowTurnRoundCyclePresetsOrbitAndProject()
+	public void CamerasFollowTurnRoundCyclePresetsOrbitAndProject()
 	{
 		PlayerPrefs.SetInt("_camPosIndex", 2);
 		Start(1);
@@ -61,7 +61,7 @@ public class ViewTests : Play
 	}
 
 	[Fact]
-	public void G15_HudShowsScoreStarsByHealthAndTheCar()
+	public void HudShowsScoreStarsByHealthAndTheCar()
 	{
 		Start(1);
 		Do("wait 0.2");
