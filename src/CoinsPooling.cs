@@ -5,21 +5,9 @@ using System.Collections.Generic;
 /// Keeps the highway's coins ahead of the player, on the traffic lanes. A coin left behind, or
 /// taken, moves ahead again.
 /// </summary>
-public class CoinsPooling : MonoBehaviour {
+public class CoinsPooling : BMBSingleton<CoinsPooling> {
 
-	private static CoinsPooling _Instance;
-
-	public static CoinsPooling Instance
-	{
-		get
-		{
-			if (_Instance == null)
-			{
-				_Instance = FindObjectOfType<CoinsPooling>();
-			}
-			return _Instance;
-		}
-	}
+	public static CoinsPooling Instance => I;
 
 	internal Transform player;
 	public GameObject[] coins;

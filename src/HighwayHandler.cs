@@ -3,21 +3,9 @@ using UnityEngine;
 /// <summary>
 /// The highway level's settings that PlayerHandler reads for near misses.
 /// </summary>
-public class HighwayHandler : MonoBehaviour {
+public class HighwayHandler : BMBSingleton<HighwayHandler> {
 
-	private static HighwayHandler _Instance;
-
-	public static HighwayHandler Instance
-	{
-		get
-		{
-			if (_Instance == null)
-			{
-				_Instance = FindObjectOfType<HighwayHandler>();
-			}
-			return _Instance;
-		}
-	}
+	public static HighwayHandler Instance => I;
 
 	public AudioClip[] nearMissClips;
 	public LayerMask trafficCarsLayer;
